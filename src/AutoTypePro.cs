@@ -57,7 +57,7 @@ public class AutoTypePro : MonoBehaviour {
 			yield return new WaitForSeconds(letterPauseTime);
 		}
 		
-		OnFinished();
+		if (OnFinished != null) OnFinished();
 		// Cuts off any letter sound still ringing once the whole message is shown.
 		GetComponent<AudioSource>().Stop();
 

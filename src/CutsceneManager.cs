@@ -63,7 +63,7 @@ public class CutsceneManager : MonoBehaviour {
 			// has one.
 			Transform t = current.cutscene.transform.Find("MenuCanvas/Panel/Text");
 			if (t != null) {
-				t.GetComponent<AutoType>().Play();
+				t.GetComponent<AutoTypePro>().Play(t.GetComponent<UnityEngine.UI.Text>().text);
 			}
 		}
 	}

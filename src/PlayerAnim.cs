@@ -1,6 +1,12 @@
 using UnityEngine;
 using DG.Tweening;
 
+[System.Serializable]
+public class Anim {
+    public string name;
+    public GameObject animObj;
+}
+
 /// <summary>
 /// Shows one body animation at a time by activating its object; every other entry in anims is
 /// switched off first.

@@ -35,19 +35,19 @@ public class PlayerControl : MonoBehaviour {
     /// </summary>
     public void Walk() {
         GazeFPSControl.Instance.Walk();
-        AnimControl.Instance.Walk();
+        PlayerAnim.Instance.Walk();
         fpsmenu.UpdateButtons();
     }
         
     public void Run() {
         GazeFPSControl.Instance.Run();
-        AnimControl.Instance.Run();
+        PlayerAnim.Instance.Run();
         fpsmenu.UpdateButtons();
     }
     
     public void Stand() {
         GazeFPSControl.Instance.Stand();
-        AnimControl.Instance.Stand();
+        PlayerAnim.Instance.Stand();
         fpsmenu.UpdateButtons();
     }
     

@@ -72,7 +72,7 @@ public class UIManager : MonoBehaviour
         var msg = Instantiate(queryPrefab, lastPos, lastRot) as GameObject;
         var msgText = msg.transform.Find("Canvas/Panel/Text").GetComponent<Text>();
         msgText.text = message;
-        msgText.GetComponent<AutoType2>().Play();
+        msgText.GetComponent<AutoTypePro>().Play(msgText.text);
         
         var msgBtn01 = msg.transform.Find("Canvas/Panel/Button01").GetComponent<Button>();
         msgBtn01.transform.Find("Text").GetComponent<Text>().text = bu01;
@@ -114,7 +114,7 @@ public class UIManager : MonoBehaviour
 
         var msgText = msg.transform.Find("Canvas/Panel/Text").GetComponent<Text>();
         msgText.text = message;
-        msgText.GetComponent<AutoType>().Play();
+        msgText.GetComponent<AutoTypePro>().Play(msgText.text);
 
         var msgBtn = msg.transform.Find("Canvas/Panel/Button").GetComponent<Button>();
         msgBtn.transform.Find("Text").GetComponent<Text>().text = bu;
