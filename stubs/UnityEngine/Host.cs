@@ -60,16 +60,7 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 		}
 
-		internal static IEnumerable<GameObject> All()
-		{
-			var stack = new Stack<GameObject>(roots.AsEnumerable().Reverse());
-			while (stack.Count > 0)
-			{
-				var go = stack.Pop();
-				yield return go;
-				for (int i = go.transform.children.Count - 1; i >= 0; i--) stack.Push(go.transform.children[i].gameObject);
-			}
-		}
+		internal static IEnumerable<GameObject> All() { return roots.ToList().SelectMany(Subtree); }
 
 		internal static IEnumerable<Component> LiveComponents(bool enabledOnly)
 		{
