@@ -54,8 +54,8 @@ namespace UnityEngine
 			var live = LiveComponents(true).ToList();
 			foreach (var c in live) if (!c.started && c.isLive) { c.started = true; Call(c, "Start"); }
 			foreach (var c in live) if (c.isLive) Call(c, "Update");
-			foreach (var co in coroutines.ToList()) if (co.Ready(false)) Step(co);
-			foreach (var co in coroutines.ToList()) if (co.Ready(true)) Step(co);
+			foreach (var co in coroutines.ToList()) if (coroutines.Contains(co) && co.Ready(false)) Step(co);
+			foreach (var co in coroutines.ToList()) if (coroutines.Contains(co) && co.Ready(true)) Step(co);
 			foreach (var o in pendingDestroy.ToList()) DestroyNow(o is Component c ? c.gameObject : (GameObject)o);
 			pendingDestroy.Clear();
 		}
