@@ -9,6 +9,8 @@ public class WaypointsContainer : MonoBehaviour
     {
         for (int i = 0; i < waypoints.Count; i++)
         {
+            if (!waypoints[i]) continue;
+
             Gizmos.color = new Color(0, 1, 1, 0.3f);
 
             Gizmos.DrawSphere(waypoints[i].transform.position, 2.0f);
@@ -23,7 +25,7 @@ public class WaypointsContainer : MonoBehaviour
                     Gizmos.DrawLine(waypoints[i].position, waypoints[i + 1].position);
                 }
 
-                if (i < waypoints.Count - 2)
+                if (i < waypoints.Count - 2 && waypoints[0] && waypoints[waypoints.Count - 1])
                 {
                     // The closing segment from the last waypoint back to the first appears only
                     // with three or more waypoints. It is drawn again on each qualifying pass.

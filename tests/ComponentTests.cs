@@ -182,6 +182,10 @@ public class ComponentTests : GameTest
 		string drawn = Printed(() => path.SendMessage("OnDrawGizmos"));
 		Assert.Contains("line (10.00, 0.00, 0.00) - (10.00, 0.00, 10.00)", drawn);
 		Assert.Single(drawn.Split('\n'), l => l.StartsWith("Gizmos: line"));
+		path.waypoints.Add(null);
+		drawn = Printed(() => path.SendMessage("OnDrawGizmos"));
+		Assert.DoesNotContain("Exception", drawn);
+		Assert.Contains("wire sphere (10.00, 0.00, 10.00)", drawn);
 	}
 
 	[Fact]
