@@ -9,7 +9,7 @@ public class SoundManager : MonoBehaviour {
 
 	void Start () {
 	    // Both settings default to true, so music and sound play when nothing has been saved.
-	    bool bgmPlay = PlayerPrefsX.GetBool("music", true);
+	    bool bgmPlay = PlayerPrefsX.GetBool(Constants.PREF_MUSIC, true);
         if (bgmPlay) {
             bgm.Play();
         } else {
@@ -18,7 +18,7 @@ public class SoundManager : MonoBehaviour {
             bgm.Stop();
         }
         
-        bool sfxPlay = PlayerPrefsX.GetBool("sound", true);
+        bool sfxPlay = PlayerPrefsX.GetBool(Constants.PREF_SOUND, true);
         if (sfxPlay) {
             sfx.Play();
         } else {
